@@ -23,6 +23,12 @@ public class GunpowderTests
 		Assert.Contains("passed: errors passes after them", report);
 	}
 
+	[Fact]
+	public void HooksRunFromTheOutermostDescribeInwards ()
+	{
+		play(typeof(HookSpecs), 1, 0, 0);
+	}
+
 	static string play (Type suite, int passed, int failed, int pending)
 	{
 		TextWriter output = Console.Out;
@@ -50,6 +56,26 @@ public class GunpowderTests
 					loadScene("missing");
 				}));
 				it("passes after them", new CompilerGenerated.ay(() => expect(find("box")).toExist()));
+			}));
+		}
+	}
+
+	// The outer hook reloads the level, so the box keeps the place that the inner hook gives it
+	// only when the outer one runs first.
+	public class HookSpecs : Gunpowder
+	{
+		public override void run ()
+		{
+			describe("hooks", new CompilerGenerated.ax(() => {
+				beforeEach(new CompilerGenerated.ax(() => {
+					loadScene("test");
+				}));
+				describe("nested", new CompilerGenerated.ax(() => {
+					beforeEach(new CompilerGenerated.ax(() => {
+						find("box").moveTo(9, 9, 9);
+					}));
+					it("sees the inner hook last", new CompilerGenerated.ay(() => expect(find("box")).toHavePosition(9, 9, 9)));
+				}));
 			}));
 		}
 	}
