@@ -45,7 +45,8 @@ namespace Boo.Lang.Runtime
 
 		static bool isNumber (object value)
 		{
-			return value != null && Type.GetTypeCode(value.GetType()) >= TypeCode.SByte && Type.GetTypeCode(value.GetType()) <= TypeCode.Decimal;
+			TypeCode code = Type.GetTypeCode(value?.GetType());
+			return code >= TypeCode.SByte && code <= TypeCode.Decimal;
 		}
 	}
 }
