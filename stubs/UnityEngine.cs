@@ -161,7 +161,8 @@ namespace UnityEngine
 		public static void PlayFrame ()
 		{
 			Time.time += Time.deltaTime;
-			foreach (MonoBehaviour behaviour in components<MonoBehaviour>())
+			List<MonoBehaviour> behaviours = components<MonoBehaviour>();
+			foreach (MonoBehaviour behaviour in behaviours)
 			{
 				if (!behaviour.started && GameObject.live.Contains(behaviour.gameObject))
 				{
@@ -170,7 +171,7 @@ namespace UnityEngine
 					call(behaviour, "Start");
 				}
 			}
-			foreach (MonoBehaviour behaviour in components<MonoBehaviour>())
+			foreach (MonoBehaviour behaviour in behaviours)
 			{
 				if (GameObject.live.Contains(behaviour.gameObject))
 				{
