@@ -30,9 +30,10 @@ public class TestScene : MonoBehaviour
 		transform.position = new Vector3(position.x + Gunpowder.getAxis("Vertical") * step, position.y, position.z + Gunpowder.getAxis("Horizontal") * step);
 		GameObject.Find("ball").renderer.enabled = !Gunpowder.getButton("Fire1");
 		GameObject.Find("box").renderer.enabled = !Gunpowder.getKey("h");
-		if (GameObject.Find("cylinder").transform.position.y <= GameObject.Find("plane").transform.position.y)
+		GameObject plane = GameObject.Find("plane");
+		if (GameObject.Find("cylinder").transform.position.y <= plane.transform.position.y)
 		{
-			GameObject.Find("plane").renderer.enabled = false;
+			plane.renderer.enabled = false;
 		}
 	}
 }
