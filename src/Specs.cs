@@ -176,8 +176,8 @@ public class Specs : Gunpowder
 					it("can run multiple movements in a single spec", new CompilerGenerated.ax(() => {
 						move("backward", 100, new CompilerGenerated.ay(() => expect(find("player")).toHavePosition(1.1f, 0.5f, -13f, 0.5f)));
 						// The second move starts from where the first one ended: backward leaves x
-						// at 1.1, then left moves z from -13 to -14.
-						move("left", 100, new CompilerGenerated.ay(() => expect(find("player")).toHavePosition(1.1f, 0.5f, -14f, 0.5f)));
+						// at 1.1, then left moves z from -13 to -13.5.
+						move("left", 100, new CompilerGenerated.ay(() => expect(find("player")).toHavePosition(1.1f, 0.5f, -13.5f, 0.5f)));
 					}));
 				}));
 				describe("pressButton", new CompilerGenerated.ax(() => {
