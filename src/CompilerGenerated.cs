@@ -1,9 +1,9 @@
 // The callable types that UnityScript gives the closures of a suite.
 namespace CompilerGenerated
 {
-	public delegate void ax ();
+	public delegate void VoidCallable ();
 
-	public delegate object ay ();
+	public delegate object ObjectCallable ();
 
-	public delegate int az ();
+	public delegate int IntCallable ();
 }

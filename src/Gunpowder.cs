@@ -55,51 +55,51 @@ public class Gunpowder : MonoBehaviour
 		}
 	}
 
-	public void describe (string name, CompilerGenerated.ax body)
+	public void describe (string name, CompilerGenerated.VoidCallable body)
 	{
 		suite = new Suite { name = named(name), parent = suite };
 		body();
 		suite = suite.parent;
 	}
 
-	public void context (string name, CompilerGenerated.ax body)
+	public void context (string name, CompilerGenerated.VoidCallable body)
 	{
 		describe(name, body);
 	}
 
 	public void it (string name)
 	{
-		it(name, (CompilerGenerated.ax) null);
+		it(name, (CompilerGenerated.VoidCallable) null);
 	}
 
-	public void it (string name, CompilerGenerated.ax body)
+	public void it (string name, CompilerGenerated.VoidCallable body)
 	{
 		specs.Add(new Spec { name = named(name), suite = suite, body = body });
 	}
 
-	public void it (string name, CompilerGenerated.ay body)
+	public void it (string name, CompilerGenerated.ObjectCallable body)
 	{
-		it(name, new CompilerGenerated.ax(() => body()));
+		it(name, new CompilerGenerated.VoidCallable(() => body()));
 	}
 
-	public void xit (string name, CompilerGenerated.ax body)
+	public void xit (string name, CompilerGenerated.VoidCallable body)
 	{
 		it(name);
 	}
 
-	public void beforeEach (CompilerGenerated.ax hook)
+	public void beforeEach (CompilerGenerated.VoidCallable hook)
 	{
 		suite.befores.Add(hook);
 	}
 
-	public void beforeEach (CompilerGenerated.az hook)
+	public void beforeEach (CompilerGenerated.IntCallable hook)
 	{
-		beforeEach(new CompilerGenerated.ax(() => hook()));
+		beforeEach(new CompilerGenerated.VoidCallable(() => hook()));
 	}
 
-	public void afterEach (CompilerGenerated.az hook)
+	public void afterEach (CompilerGenerated.IntCallable hook)
 	{
-		suite.afters.Add(new CompilerGenerated.ax(() => hook()));
+		suite.afters.Add(new CompilerGenerated.VoidCallable(() => hook()));
 	}
 
 	public Matcher expect (object actual)
@@ -122,24 +122,24 @@ public class Gunpowder : MonoBehaviour
 		Application.LoadLevel(name);
 	}
 
-	public void move (string direction, float ms, CompilerGenerated.ay callback)
+	public void move (string direction, float ms, CompilerGenerated.ObjectCallable callback)
 	{
 		bool vertical = direction == "forward" || direction == "backward";
 		float value = direction == "forward" || direction == "right" ? 1 : direction == "backward" || direction == "left" ? -1 : 0;
 		steps.Add(new Step { axis = vertical ? "Vertical" : "Horizontal", value = value, duration = ms, callback = callback });
 	}
 
-	public void pressButton (string name, float ms, CompilerGenerated.ay callback)
+	public void pressButton (string name, float ms, CompilerGenerated.ObjectCallable callback)
 	{
 		steps.Add(new Step { button = name, duration = ms, callback = callback });
 	}
 
-	public void pressKey (string name, float ms, CompilerGenerated.ay callback)
+	public void pressKey (string name, float ms, CompilerGenerated.ObjectCallable callback)
 	{
 		steps.Add(new Step { key = name, duration = ms, callback = callback });
 	}
 
-	public void waits (float ms, CompilerGenerated.ay callback)
+	public void waits (float ms, CompilerGenerated.ObjectCallable callback)
 	{
 		steps.Add(new Step { duration = ms, callback = callback });
 	}
@@ -235,7 +235,7 @@ public class Gunpowder : MonoBehaviour
 	}
 
 	// An exception fails the running spec with its message and drops its queued steps.
-	void attempt (CompilerGenerated.ax action)
+	void attempt (CompilerGenerated.VoidCallable action)
 	{
 		try
 		{
@@ -252,15 +252,15 @@ public class Gunpowder : MonoBehaviour
 	{
 		public string name;
 		public Suite parent;
-		public List<CompilerGenerated.ax> befores = new List<CompilerGenerated.ax>();
-		public List<CompilerGenerated.ax> afters = new List<CompilerGenerated.ax>();
+		public List<CompilerGenerated.VoidCallable> befores = new List<CompilerGenerated.VoidCallable>();
+		public List<CompilerGenerated.VoidCallable> afters = new List<CompilerGenerated.VoidCallable>();
 	}
 
 	class Spec
 	{
 		public string name;
 		public Suite suite;
-		public CompilerGenerated.ax body;
+		public CompilerGenerated.VoidCallable body;
 		public List<string> failures = new List<string>();
 	}
 
@@ -272,6 +272,6 @@ public class Gunpowder : MonoBehaviour
 		public string key;
 		public float duration;
 		public float elapsed;
-		public CompilerGenerated.ay callback;
+		public CompilerGenerated.ObjectCallable callback;
 	}
 }

@@ -50,12 +50,12 @@ public class GunpowderTests
 	{
 		public override void run ()
 		{
-			describe("errors", new CompilerGenerated.ax(() => {
-				it("fails an expectation", new CompilerGenerated.ay(() => expect(1).toEqual(2)));
-				it("loads a level the list lacks", new CompilerGenerated.ax(() => {
+			describe("errors", new CompilerGenerated.VoidCallable(() => {
+				it("fails an expectation", new CompilerGenerated.ObjectCallable(() => expect(1).toEqual(2)));
+				it("loads a level the list lacks", new CompilerGenerated.VoidCallable(() => {
 					loadScene("missing");
 				}));
-				it("passes after them", new CompilerGenerated.ay(() => expect(find("box")).toExist()));
+				it("passes after them", new CompilerGenerated.ObjectCallable(() => expect(find("box")).toExist()));
 			}));
 		}
 	}
@@ -66,15 +66,15 @@ public class GunpowderTests
 	{
 		public override void run ()
 		{
-			describe("hooks", new CompilerGenerated.ax(() => {
-				beforeEach(new CompilerGenerated.ax(() => {
+			describe("hooks", new CompilerGenerated.VoidCallable(() => {
+				beforeEach(new CompilerGenerated.VoidCallable(() => {
 					loadScene("test");
 				}));
-				describe("nested", new CompilerGenerated.ax(() => {
-					beforeEach(new CompilerGenerated.ax(() => {
+				describe("nested", new CompilerGenerated.VoidCallable(() => {
+					beforeEach(new CompilerGenerated.VoidCallable(() => {
 						find("box").moveTo(9, 9, 9);
 					}));
-					it("sees the inner hook last", new CompilerGenerated.ay(() => expect(find("box")).toHavePosition(9, 9, 9)));
+					it("sees the inner hook last", new CompilerGenerated.ObjectCallable(() => expect(find("box")).toHavePosition(9, 9, 9)));
 				}));
 			}));
 		}
