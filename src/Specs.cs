@@ -73,10 +73,9 @@ public class Specs : Gunpowder
 				}));
 				describe("toHavePosition", new CompilerGenerated.VoidCallable(() => {
 					it("has the correct position", new CompilerGenerated.VoidCallable(() => {
-						Vector3 position = new Vector3(1, 2, 3);
 						object box = find("box").getGameObject();
 						object transform = UnityRuntimeServices.GetProperty(box, "transform");
-						RuntimeServices.SetProperty(transform, "position", position);
+						RuntimeServices.SetProperty(transform, "position", new Vector3(1, 2, 3));
 						// The transform is handled as an untyped object, so the change is written
 						// back to the box through the runtime before the matcher reads it.
 						UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(box, "transform", transform) });
@@ -84,10 +83,9 @@ public class Specs : Gunpowder
 						expect(match(find("box")).toHavePosition(3, 2, 1)).toFail();
 					}));
 					it("does not have the correct position", new CompilerGenerated.VoidCallable(() => {
-						Vector3 position = new Vector3(1, 2, 3);
 						object box = find("box").getGameObject();
 						object transform = UnityRuntimeServices.GetProperty(box, "transform");
-						RuntimeServices.SetProperty(transform, "position", position);
+						RuntimeServices.SetProperty(transform, "position", new Vector3(1, 2, 3));
 						UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(box, "transform", transform) });
 						expect(match(find("box")).@not().toHavePosition(3, 2, 1)).toPass();
 						expect(match(find("box")).@not().toHavePosition(1, 2, 3)).toFail();
