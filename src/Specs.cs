@@ -7,10 +7,6 @@ using UnityEngine;
 public class Specs : Gunpowder
 {
 
-	public Specs ()
-	{
-	}
-
 	public override void run ()
 	{
 		describe("gunpowder", new CompilerGenerated.VoidCallable(() => {
